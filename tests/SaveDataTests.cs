@@ -166,4 +166,35 @@ public class SaveDataTests
 		Assert.Null (second.Name);
 		Assert.Empty (second.GivenToSave);
 	}
+
+	[Fact]
+	public void FalseFlagsAndZeroNumbersReadBackAsWritten ()
+	{
+		General general = General.Create ("general.sav");
+		general.MusicVolume = 0f;
+		general.SoundVolume = 0f;
+		general.FirstBoot = false;
+		general.ShowHotkeys = false;
+		general.ToolTipDelay = 0f;
+		general.IsNewAccount = false;
+		general.IsAccountReset = false;
+		general.ParadoxAccount.OptOut = false;
+		Campaign campaign = Campaign.Create ("campaign1.sav", 1);
+		campaign.CampaingDuration = 0;
+		campaign.IsMasterEnabled = false;
+
+		General g = (General)RoundTrip<SaveFile> (general);
+		Campaign c = (Campaign)RoundTrip<SaveFile> (campaign);
+
+		Assert.Equal (0f, g.MusicVolume);
+		Assert.Equal (0f, g.SoundVolume);
+		Assert.False (g.FirstBoot);
+		Assert.False (g.ShowHotkeys);
+		Assert.Equal (0f, g.ToolTipDelay);
+		Assert.False (g.IsNewAccount);
+		Assert.False (g.IsAccountReset);
+		Assert.False (g.ParadoxAccount.OptOut);
+		Assert.Equal (0, c.CampaingDuration);
+		Assert.False (c.IsMasterEnabled);
+	}
 }

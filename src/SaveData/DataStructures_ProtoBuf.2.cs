@@ -220,7 +220,7 @@ namespace SaveData
 		[ProtoMember(11)]
 		public string CampaingName  { get; set; }	// User given name
 
-		[ProtoMember(12)]
+		[ProtoMember(12, IsRequired = true)]
 		public int CampaingDuration  { get; set; }
 
 		[ProtoMember(13)]
@@ -266,7 +266,7 @@ namespace SaveData
 		[ProtoMember(25)]
 		public int NewGamePlus { get; set; }
 
-		[ProtoMember(26)]
+		[ProtoMember(26, IsRequired = true)]
 		public bool IsMasterEnabled { get; set; }
 
 		[ProtoMember(27)]
@@ -315,8 +315,8 @@ namespace SaveData
 			SoundVolume							= 1f;
 			Goodies								= new Goodies();
 			ParadoxAccount 						= new ParadoxAccount();
-			// These flags default to true. protobuf-net may skip writing a field equal to its
-			// default, and a missing field leaves the constructor value in place.
+			// These flags default to true. IsRequired makes protobuf-net write them even when false;
+			// a save without the field leaves the constructor value in place.
 			FirstBoot							= true;
 			Hotkeys								= new List<InputKey>();
 			ToolTipDelay						= 0.5f;
@@ -370,10 +370,10 @@ namespace SaveData
 		[ProtoMember(10)]
 		public DateTime FirstDailyChallengeCheck { get; set; }
 
-		[ProtoMember(11)]
+		[ProtoMember(11, IsRequired = true)]
 		public float MusicVolume { get; set; }
 
-		[ProtoMember(12)]
+		[ProtoMember(12, IsRequired = true)]
 		public float SoundVolume { get; set; }
 
 		[ProtoMember(13)]
@@ -400,7 +400,7 @@ namespace SaveData
 		[ProtoMember(20)]
 		public bool SocialPlatformOptIn {get; set;}
 
-		[ProtoMember(21)]
+		[ProtoMember(21, IsRequired = true)]
 		public bool FirstBoot  { get; set; }
 
 		[ProtoMember(22)]
@@ -412,16 +412,16 @@ namespace SaveData
 		[ProtoMember(24)]
 		public List<InputKey> Hotkeys  { get; set; }
 
-		[ProtoMember(25)]
+		[ProtoMember(25, IsRequired = true)]
 		public bool ShowHotkeys  { get; set; }
 
-		[ProtoMember(26)]
+		[ProtoMember(26, IsRequired = true)]
 		public float ToolTipDelay  { get; set; }
 
-		[ProtoMember(27)]
+		[ProtoMember(27, IsRequired = true)]
 		public bool IsNewAccount  { get; set; }
 
-		[ProtoMember(28)]
+		[ProtoMember(28, IsRequired = true)]
 		public bool IsAccountReset { get; set; }
 
 		[ProtoMember(29)]
@@ -665,7 +665,7 @@ namespace SaveData
 		[ProtoMember(4)]
 		public string Token { get; set; }
 
-		[ProtoMember(5)]
+		[ProtoMember(5, IsRequired = true)]
 		public bool OptOut { get; set; }
 
 		[ProtoMember(6)]
