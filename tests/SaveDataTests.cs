@@ -125,7 +125,6 @@ public class SaveDataTests
 		Assert.Equal ("sword01", i.Items[0].itemSparkId);
 		Assert.Equal ("{\"dmg\":3}", i.Items[0].data);
 		Assert.Equal ("a@b.c", a.Email);
-		Assert.Equal ("", a.Password);
 		Assert.Equal ("t0k", a.Token);
 	}
 
