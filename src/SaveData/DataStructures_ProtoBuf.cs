@@ -4,20 +4,20 @@ using SelvaniaStrategy;
 using System;
 
 
+/// <summary>
+/// Values are stored by their underlying integer, so new states go at the end and existing ones
+/// keep their position, or older saves read back as a different state.
+/// </summary>
 public enum QuestState
 {
-	/// <summary>
-	/// Values are stored by their underlying integer, so new states go at the end and existing ones
-	/// keep their position, or older saves read back as a different state.
-	/// </summary>
 	None , Started, Completed, Delivered, Failed, Restart, Option
 }
 
+/// <summary>
+/// Stored by position like QuestState, so only append new values.
+/// </summary>
 public enum SecretEncounterState
 {
-	/// <summary>
-	/// Stored by position like QuestState, so only append new values.
-	/// </summary>
 	None , Started, OnGoing, Completed, Delivered, Failed
 }
 

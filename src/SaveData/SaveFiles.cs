@@ -325,10 +325,10 @@ namespace SaveData
 			IsAccountReset						= true;
 			RewardedItems						= new List<Item>();
 			ItemBundles							= new List<string>();
-			HardCurrency						= 0;
-			GivenHardCurrency                   = false;
 			// A new file starts with no hard currency and the flag false, so an opening grant can
 			// be told apart from a given one.
+			HardCurrency						= 0;
+			GivenHardCurrency                   = false;
 			Limits								= new List<string>();
 		}
 
@@ -649,7 +649,6 @@ namespace SaveData
 	{
 		public ParadoxAccount()
 		{
-			// Opted out until an account is set up.
 			OptOut = true;    // by default this is opted out. if account is set it is set to false.
 		}
 
