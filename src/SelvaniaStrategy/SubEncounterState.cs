@@ -1,4 +1,3 @@
-using SelvaniaStrategy;
 using ProtoBuf;
 
 namespace SelvaniaStrategy
